@@ -130,10 +130,41 @@ namespace Velbevio
             OUTPUT_DIP_32 = (ushort)ini.ReadInteger("IORealNO", "OUTPUT_DIP_32", 1);
         }
         /// <summary>
-        /// Empty on purpose. Nothing is written back to the ini file.
+        /// Writes every value that Load_MotionIO_Config reads back to the same file, under the same
+        /// section and key, from the current fields.
         /// </summary>
         public static void Save_MotionIO_Config()
         {
+            TIniFile ini = new TIniFile(Application.StartupPath + @"\MotionIO_DALRETO.ini");
+            ini.WriteInteger("Main", "MaxAxisNumber", (int)MaxAxisNumber);
+            ini.WriteInteger("Main", "MaxIONumber", (int)MaxIONumber);
+            ini.WriteInteger("Main", "Card_no", Card_no);
+            ini.WriteInteger("Main", "Ring_no", Ring_no);
+
+            ini.WriteString("ConfigFile", "M114G_Config", M114G_Config);
+            ini.WriteString("ConfigFile", "MNET_Config", MNET_Config);
+
+            for (int i = 0; i < MaxAxisNumber; i++)
+            {
+                ini.WriteInteger("AxisCardType", "CardType_" + Convert.ToString(i), AxisInfo[i].CardType);
+                ini.WriteInteger("AxisCardNO", "CardNO_" + Convert.ToString(i), AxisInfo[i].CardNo);
+                ini.WriteInteger("AxisRealNO", "RNO_" + Convert.ToString(i), AxisInfo[i].RealNo);
+                ini.WriteInteger("InitialSpeed", "StrVel_" + Convert.ToString(i), AxisInfo[i].StrVel);
+                ini.WriteFloat("MotionSpeed", "MotionSpeed_" + Convert.ToString(i), AxisInfo[i].MotionSpeed);
+                ini.WriteFloat("InitialSpeed", "HomeSpeed_" + Convert.ToString(i), AxisInfo[i].HomeSpeed);
+                ini.WriteFloat("InitialSpeed", "HomeTacc_" + Convert.ToString(i), AxisInfo[i].HomeTacc);
+                ini.WriteFloat("InitialSpeed", "HomeTdec_" + Convert.ToString(i), AxisInfo[i].HomeTdec);
+                ini.WriteFloat("MotionSpeed", "MoveTacc_" + Convert.ToString(i), AxisInfo[i].MoveTacc);
+                ini.WriteFloat("MotionSpeed", "MoveTdec_" + Convert.ToString(i), AxisInfo[i].MoveTdec);
+                ini.WriteFloat("MM_Pulse_Rate", "MM_Pulse_Rate_" + Convert.ToString(i), AxisInfo[i].MM_Pulse_Rate);
+                ini.WriteFloat("MotionLimit", "PLmt_" + Convert.ToString(i), AxisInfo[i].PLmt);
+                ini.WriteFloat("MotionLimit", "NLmt_" + Convert.ToString(i), AxisInfo[i].NLmt);
+            }
+
+            ini.WriteInteger("IORealNO", "INPUT_DIP_00", INPUT_DIP_00);
+            ini.WriteInteger("IORealNO", "INPUT_DIP_32", INPUT_DIP_32);
+            ini.WriteInteger("IORealNO", "OUTPUT_DIP_00", OUTPUT_DIP_00);
+            ini.WriteInteger("IORealNO", "OUTPUT_DIP_32", OUTPUT_DIP_32);
         }
         //輸出離散點設定為On
         public static int Y_OUTPUT_ON(int Channel)
@@ -165,7 +196,7 @@ namespace Velbevio
             }
             // Written after the call whatever ret holds. It is never written when offline mode
             // returns early.
-            Y_OUTPUT_STATUS[Channel] = 0;
+            Y_OUTPUT_STATUS[Channel] = 1;
             return ret;
         }
         //輸出離散點設定為Off
@@ -191,7 +222,7 @@ namespace Velbevio
             }
             // Written after the call whatever ret holds. It is never written when offline mode
             // returns early.
-            Y_OUTPUT_STATUS[Channel] = 1;
+            Y_OUTPUT_STATUS[Channel] = 0;
             return ret;
         }
         //先把Y點位置值，回傳Y上的訊號
