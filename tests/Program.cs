@@ -1,7 +1,7 @@
 using System.Threading;
 using Xunit.Runner.InProc.SystemConsole;
 
-namespace MotionIO.Tests
+namespace Velbevio.Tests
 {
     /// <summary>
     /// xunit's own entry point with a pause before the exit: Mono 6.8 aborts the process when it
