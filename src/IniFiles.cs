@@ -50,7 +50,7 @@ namespace IniFiles
 
         public string ReadString(string Section, string Key, string Default)
         {
-            int i = IndexOf(Section, Key, out int end);
+            int i = IndexOf(Section, Key, out _);
             if (i < 0)
                 return Default;
             string line = Lines[i];
