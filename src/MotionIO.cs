@@ -26,8 +26,8 @@ namespace Velbevio
         private static bool OffLineMode = false;
 
         /// <summary>
-        /// Set only by Device_On after both opens succeed. Device_Initial refuses to run until this
-        /// is true.
+        /// Set by Device_On after both opens succeed and cleared by Device_Off. Device_Initial
+        /// refuses to run until this is true.
         /// </summary>
         public static bool CardOpenFlag=false;
         /// <summary>
@@ -283,6 +283,7 @@ namespace Velbevio
                 return;
             PCI_M114GL_X64.CPCI_M114GL.CS_M114GL_close();
             CMNet_X64.CCMNet.CS_mnet_close();
+            CardOpenFlag = false;
         }
         //Motion開啟卡片
         public static bool Device_On()
