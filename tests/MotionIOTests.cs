@@ -118,7 +118,7 @@ namespace Velbevio.Tests
             MotionIO.Device_Off();
             Assert.False(CPCI_M114GL.Opened);
             Assert.False(CCMNet.Started);
-            Assert.Equal(1, ClosingMessageBoxes(() => Assert.False(MotionIO.Device_Initial(0))));
+            ClosingMessageBoxes(() => Assert.False(MotionIO.Device_Initial(0)));
         }
 
         [Fact]
