@@ -171,13 +171,13 @@ namespace Velbevio
         {
             if (OffLineMode == true)
                 return 0;
-            byte bybDIPNo, byiChannel;
+            byte byDIPNo, byChannel;
             int ret=0;
 
             // Port = Channel / 8 and bit = Channel % 8. For example, channel 13 is port 1, bit 5.
             // A negative channel makes Convert.ToByte throw.
-            bybDIPNo = Convert.ToByte(Channel / 8);
-            byiChannel = Convert.ToByte(Channel % 8);
+            byDIPNo = Convert.ToByte(Channel / 8);
+            byChannel = Convert.ToByte(Channel % 8);
             // Channel / 32 picks the module. For 0..31 it is OUTPUT_DIP_00, and for 32..63 it is
             // OUTPUT_DIP_32. The port stays Channel / 8 in full, so channel 40 sends port 5.
             // Channel 64 matches no case, so nothing is sent and the method returns 0.
@@ -187,11 +187,11 @@ namespace Velbevio
                     // With a 16-point module the ports are shifted up by two. For example, channel
                     // 3 goes to port 2, bit 3.
                     if (MaxIONumber == 16)
-                        bybDIPNo += 2;
-                    ret = CMNet_X64.CCMNet.CS_mnet_bit_io_output(Ring_no, OUTPUT_DIP_00, bybDIPNo, byiChannel, 1);
+                        byDIPNo += 2;
+                    ret = CMNet_X64.CCMNet.CS_mnet_bit_io_output(Ring_no, OUTPUT_DIP_00, byDIPNo, byChannel, 1);
                     break;
                 case 1:
-                    ret = CMNet_X64.CCMNet.CS_mnet_bit_io_output(Ring_no, OUTPUT_DIP_32, bybDIPNo, byiChannel, 1);
+                    ret = CMNet_X64.CCMNet.CS_mnet_bit_io_output(Ring_no, OUTPUT_DIP_32, byDIPNo, byChannel, 1);
                     break;
             }
             // Written after the call whatever ret holds. It is never written when offline mode
@@ -204,20 +204,20 @@ namespace Velbevio
         {
             if (OffLineMode == true)
                 return 0;
-            byte bybDIPNo, byiChannel;
+            byte byDIPNo, byChannel;
             int ret=0;
 
-            bybDIPNo = Convert.ToByte(Channel / 8);
-            byiChannel = Convert.ToByte(Channel % 8);
+            byDIPNo = Convert.ToByte(Channel / 8);
+            byChannel = Convert.ToByte(Channel % 8);
             switch (Channel / 32)
             {
                 case 0:
                     if (MaxIONumber == 16)
-                        bybDIPNo += 2;
-                    ret=CMNet_X64.CCMNet.CS_mnet_bit_io_output(Ring_no, OUTPUT_DIP_00, bybDIPNo, byiChannel, 0);
+                        byDIPNo += 2;
+                    ret=CMNet_X64.CCMNet.CS_mnet_bit_io_output(Ring_no, OUTPUT_DIP_00, byDIPNo, byChannel, 0);
                     break;
                 case 1:
-                    ret = CMNet_X64.CCMNet.CS_mnet_bit_io_output(Ring_no, OUTPUT_DIP_32, bybDIPNo, byiChannel, 0);
+                    ret = CMNet_X64.CCMNet.CS_mnet_bit_io_output(Ring_no, OUTPUT_DIP_32, byDIPNo, byChannel, 0);
                     break;
             }
             // Written after the call whatever ret holds. It is never written when offline mode
@@ -230,21 +230,21 @@ namespace Velbevio
         {
             if (OffLineMode == true)
                 return false;
-            byte bybDIPNo, byiChannel,byActive;
+            byte byDIPNo, byChannel,byActive;
             int ret = 0;
 
-            bybDIPNo = Convert.ToByte(Channel / 8);
-            byiChannel = Convert.ToByte(Channel % 8);
+            byDIPNo = Convert.ToByte(Channel / 8);
+            byChannel = Convert.ToByte(Channel % 8);
             byActive=0;
             switch (Channel / 32)
             {
                 case 0:
                     if (MaxIONumber == 16)
-                        bybDIPNo += 2;
-                    ret = CMNet_X64.CCMNet.CS_mnet_bit_io_input(Ring_no, OUTPUT_DIP_00, bybDIPNo, byiChannel,ref byActive);
+                        byDIPNo += 2;
+                    ret = CMNet_X64.CCMNet.CS_mnet_bit_io_input(Ring_no, OUTPUT_DIP_00, byDIPNo, byChannel,ref byActive);
                     break;
                 case 1:
-                    ret = CMNet_X64.CCMNet.CS_mnet_bit_io_input(Ring_no, OUTPUT_DIP_32, bybDIPNo, byiChannel, ref byActive);
+                    ret = CMNet_X64.CCMNet.CS_mnet_bit_io_input(Ring_no, OUTPUT_DIP_32, byDIPNo, byChannel, ref byActive);
                     break;
             }
             // If Channel is 64 or above, no read happens and byActive stays 0, so the result is
