@@ -616,22 +616,22 @@ namespace Velbevio
             // Combined profile: the lower start velocity and the longer acceleration and
             // deceleration of the two axes. For example, with start velocities of 1000 and 500 and
             // accelerations of 0.2 and 0.3, the move uses 500 and 0.3.
-            double VerBk = Math.Min(AxisInfo[AxisNo1].StrVel, AxisInfo[AxisNo2].StrVel);
-            double Verac = Math.Max(AxisInfo[AxisNo1].MoveTacc, AxisInfo[AxisNo2].MoveTacc);
-            double VerDec = Math.Max(AxisInfo[AxisNo1].MoveTdec, AxisInfo[AxisNo2].MoveTdec);
+            double StrVel = Math.Min(AxisInfo[AxisNo1].StrVel, AxisInfo[AxisNo2].StrVel);
+            double Tacc = Math.Max(AxisInfo[AxisNo1].MoveTacc, AxisInfo[AxisNo2].MoveTacc);
+            double Tdec = Math.Max(AxisInfo[AxisNo1].MoveTdec, AxisInfo[AxisNo2].MoveTdec);
 
             switch (AxisInfo[AxisNo1].CardType)
             {
                 case 0:
                     ushort[] usRealAxisNo_1d = {AxisInfo[AxisNo1].RealNo,AxisInfo[AxisNo2].RealNo};
-                    PCI_M114GL_X64.CPCI_M114GL.CS_M114GL_start_ta_line2(AxisInfo[AxisNo1].CardNo, usRealAxisNo_1d, Pos1_pulse, Pos2_pulse , VerBk, MaxVel_pulse, Verac, VerDec);  //絕對移動
+                    PCI_M114GL_X64.CPCI_M114GL.CS_M114GL_start_ta_line2(AxisInfo[AxisNo1].CardNo, usRealAxisNo_1d, Pos1_pulse, Pos2_pulse , StrVel, MaxVel_pulse, Tacc, Tdec);  //絕對移動
                     break;
                 case 1:
                     // Bit mask of the two node numbers. For example, RealNo 0 and 2 give 1 | 4 =
                     // 5. Convert.ToUInt16 throws if a node number of 16 or more pushes the mask
                     // above 65535.
                     ushort AxisAssign = Convert.ToUInt16(1 << AxisInfo[AxisNo1].RealNo|1<<AxisInfo[AxisNo2].RealNo);
-                    CMNet_X64.CCMNet.CS_mnet_m1_start_sync_ta_line(AxisInfo[AxisNo1].CardNo, ref AxisAssign, Convert.ToInt32(Pos1_pulse), Convert.ToInt32(Pos2_pulse), VerBk, MaxVel_pulse, Verac, VerDec);
+                    CMNet_X64.CCMNet.CS_mnet_m1_start_sync_ta_line(AxisInfo[AxisNo1].CardNo, ref AxisAssign, Convert.ToInt32(Pos1_pulse), Convert.ToInt32(Pos2_pulse), StrVel, MaxVel_pulse, Tacc, Tdec);
                     break;
             }
         }
