@@ -689,16 +689,16 @@ namespace Velbevio
         {
             if (OffLineMode == true)
                 return 0;
-            double postion = 0;
-            int postion1=0;
+            double position = 0;
+            int ringPosition=0;
             switch (AxisInfo[AxisNo].CardType)
             {
                 case 0:
-                    PCI_M114GL_X64.CPCI_M114GL.CS_M114GL_get_position(AxisInfo[AxisNo].CardNo, AxisInfo[AxisNo].RealNo, ref postion);
-                    return Convert.ToInt64(postion);
+                    PCI_M114GL_X64.CPCI_M114GL.CS_M114GL_get_position(AxisInfo[AxisNo].CardNo, AxisInfo[AxisNo].RealNo, ref position);
+                    return Convert.ToInt64(position);
                 case 1:
-                    CMNet_X64.CCMNet.CS_mnet_m1_get_position(AxisInfo[AxisNo].CardNo, AxisInfo[AxisNo].RealNo, ref postion1);
-                    return postion1;
+                    CMNet_X64.CCMNet.CS_mnet_m1_get_position(AxisInfo[AxisNo].CardNo, AxisInfo[AxisNo].RealNo, ref ringPosition);
+                    return ringPosition;
             }
             return 0;
         }
