@@ -356,7 +356,7 @@ namespace Velbevio
                 {
                     if (AxisInfo[i].CardType == 1)
                     {
-                        sMNET_Initial(Ring_no, Convert.ToUInt16(AxisInfo[i].RealNo), MNET_Config);
+                        sMNET_Initial(Ring_no, AxisInfo[i].RealNo, MNET_Config);
                     }
                 }
             }
@@ -381,13 +381,12 @@ namespace Velbevio
             PCI_M114GL_X64.CPCI_M114GL.CS_M114GL_set_sd(Card_no, AxisNo, 0, 1, 0, 0);
             PCI_M114GL_X64.CPCI_M114GL.CS_M114GL_set_alm(Card_no, AxisNo, 1, 0);
             PCI_M114GL_X64.CPCI_M114GL.CS_M114GL_set_ltc_logic(Card_no, AxisNo, 0);
-            short shRet = PCI_M114GL_X64.CPCI_M114GL.CS_M114GL_config_from_file(Card_no, strFileName);
+            PCI_M114GL_X64.CPCI_M114GL.CS_M114GL_config_from_file(Card_no, strFileName);
         }
         //MNet-1 Ring連線
         private static bool sMNET_Connect(ushort RingNo)
         {
             byte byMode = 3;
-            ushort usRingNo = RingNo;
             short shRetStatus = 0;
 
             // Only a status of exactly 1 is treated as failure here. Any other value continues.
@@ -399,11 +398,11 @@ namespace Velbevio
 
             uint[] drTable = new uint[2];
 
-            CMNet_X64.CCMNet.CS_mnet_reset_ring(usRingNo);
+            CMNet_X64.CCMNet.CS_mnet_reset_ring(RingNo);
             // The active table is read after the reset and before the ring is started. Both words
             // being zero means no node answered.
-            short shRet = CMNet_X64.CCMNet.CS_mnet_get_ring_active_table(usRingNo, drTable);
-            CMNet_X64.CCMNet.CS_mnet_start_ring(usRingNo);
+            CMNet_X64.CCMNet.CS_mnet_get_ring_active_table(RingNo, drTable);
+            CMNet_X64.CCMNet.CS_mnet_start_ring(RingNo);
             if (drTable[0] == 0 && drTable[1] == 0)
             {
                 MessageBox.Show("No Device!");
@@ -418,19 +417,17 @@ namespace Velbevio
 
         }
         //MNet-1 Motion初始化
-        private static void sMNET_Initial(ushort RingNo, ushort lAxisNo,
+        private static void sMNET_Initial(ushort RingNo, ushort NodeNo,
                                                 string strFileName)
         {
-            ushort usRingNo = RingNo;
-            ushort usNodeNo = lAxisNo;
-            CMNet_X64.CCMNet.CS_mnet_m1_initial(usRingNo, usNodeNo);
-            short shRet = CMNet_X64.CCMNet.CS_mnet_m1_load_motion_file(usRingNo, usNodeNo, strFileName);
+            CMNet_X64.CCMNet.CS_mnet_m1_initial(RingNo, NodeNo);
+            short shRet = CMNet_X64.CCMNet.CS_mnet_m1_load_motion_file(RingNo, NodeNo, strFileName);
 
             if (shRet != 0)
                 MessageBox.Show("Load Axis Data Error!!");
 
-            CMNet_X64.CCMNet.CS_mnet_m1_reset_command(usRingNo, usNodeNo);      //Abs clear command position                  
-            CMNet_X64.CCMNet.CS_mnet_m1_reset_position(usRingNo, usNodeNo);     /*Abs clear actual position*/
+            CMNet_X64.CCMNet.CS_mnet_m1_reset_command(RingNo, NodeNo);      //Abs clear command position                  
+            CMNet_X64.CCMNet.CS_mnet_m1_reset_position(RingNo, NodeNo);     /*Abs clear actual position*/
 
         }
         //Motion Servo On
