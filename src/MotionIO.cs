@@ -231,7 +231,6 @@ namespace Velbevio
             if (OffLineMode == true)
                 return false;
             byte byDIPNo, byChannel,byActive;
-            int ret = 0;
 
             byDIPNo = Convert.ToByte(Channel / 8);
             byChannel = Convert.ToByte(Channel % 8);
@@ -241,10 +240,10 @@ namespace Velbevio
                 case 0:
                     if (MaxIONumber == 16)
                         byDIPNo += 2;
-                    ret = CMNet_X64.CCMNet.CS_mnet_bit_io_input(Ring_no, OUTPUT_DIP_00, byDIPNo, byChannel,ref byActive);
+                    CMNet_X64.CCMNet.CS_mnet_bit_io_input(Ring_no, OUTPUT_DIP_00, byDIPNo, byChannel,ref byActive);
                     break;
                 case 1:
-                    ret = CMNet_X64.CCMNet.CS_mnet_bit_io_input(Ring_no, OUTPUT_DIP_32, byDIPNo, byChannel, ref byActive);
+                    CMNet_X64.CCMNet.CS_mnet_bit_io_input(Ring_no, OUTPUT_DIP_32, byDIPNo, byChannel, ref byActive);
                     break;
             }
             // If Channel is 64 or above, no read happens and byActive stays 0, so the result is
