@@ -719,7 +719,7 @@ namespace Velbevio
         public static double GetPosition(int AxisNo)
         {
             // mm = pulses / rate. For example, 25000 pulses at 1000 per mm is 25 mm.
-            return (double)GetRealPosition(AxisNo) / AxisInfo[AxisNo].MM_Pulse_Rate;
+            return GetRealPosition(AxisNo) / AxisInfo[AxisNo].MM_Pulse_Rate;
         }
         //Motion Check Real Position, Unit:mm
         public static bool CheckAxisIn(int AxisNo, double pos, double tolerance)
