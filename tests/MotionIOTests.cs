@@ -128,7 +128,7 @@ namespace Velbevio.Tests
             Assert.True(MotionIO.Device_Initial(0));
             Assert.True(CCMNet.Started);
             Assert.Equal(0, CCMNet.Axes.Of(0, 2).Command);
-            for (int axis = 0; axis < 4; axis++)
+            for (int axis = 0; axis < MotionIO.MaxAxisNumber; axis++)
                 Assert.True(Axis(axis).Servo);
         }
 
